@@ -1,0 +1,22 @@
+namespace Zalmetec.Gongxiang.UI.Admin
+{
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+	using Zalmetec.Framework.UI;
+	using Zalmetec.Framework.SQL;
+	using Zalmetec.Framework.Utils;
+	using Zalmetec.Gongxiang.DataProvider.Common;
+	using Zalmetec.Files;
+	public class ExamLog : Zalmetec.Framework.UI.Admin.Manage
+
+    {
+		public ExamLog()
+		{
+		}
+		static ExamLog()
+		{
+			ZalmetecCode.Startup();
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using Zalmetec.Framework.UI.Admin;
+
+namespace Zalmetec.Gongxiang.UI.Admin
+{
+    public class GuestBook : Manage
+    {
+        static GuestBook() { ZalmetecCode.Startup(); }
+    }
+}

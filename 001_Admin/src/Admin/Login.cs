@@ -1,0 +1,25 @@
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using Zalmetec;
+using Zalmetec.ZalmetecSQL;
+using Zalmetec.ZalmetecSQL.ZalmetecSysTable;
+namespace Zalmetec.Gongxiang.UI.Admin
+{
+	/// <summary>
+	/// Login 的摘要说明。
+	/// </summary>
+	public class Login : Zalmetec.Framework.UI.Admin.Login
+	{
+		public Login()
+		{
+			
+        }
+		static Login()
+		{
+			ZalmetecCode.Startup();
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using System.Web.UI.WebControls;
+using Zalmetec.Framework.UI;
+using Zalmetec.Files;
+using Zalmetec.FileSystemObject;
+using Zalmetec.FileSystemObject.Path;
+using Zalmetec.FileSystemObject.IO;
+namespace Zalmetec.Gongxiang.UI.Admin
+{
+	public class Skin : Zalmetec.Framework.UI.Admin.Kernel
+	{
+		protected System.Web.UI.WebControls.PlaceHolder placeholderdefault;
+		protected System.Web.UI.WebControls.PlaceHolder placeholderfixed;
+		static Skin()
+		{
+			ZalmetecCode.Startup();
+		}
+	}
+}
