@@ -12,6 +12,10 @@ namespace Zalmetec.Gongxiang.UI
 				return true;
 			}
 		}
+		public void ProcessRequest(HttpContext context)
+		{
+			context.Response.Write(Zalmetec.Framework.Data.DBHelperShortcut.Row("C_Exam", "Answer", "id=" + CFetch.Get("id", CheckGetEnum.Int)));
+		}
 		static ExamAnswer()
 		{
 			ZalmetecCode.Startup();

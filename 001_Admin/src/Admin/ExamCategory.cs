@@ -1,7 +1,6 @@
 using System;
 using System.Web.UI.WebControls;
 using Zalmetec.Framework.UI;
-using Zalmetec.Files;
 using Zalmetec.Framework.Utils;
 namespace Zalmetec.Gongxiang.UI.Admin
 {

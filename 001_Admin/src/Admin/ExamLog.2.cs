@@ -2,14 +2,12 @@ using System.Web;
 using System.Data.OleDb;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using Zalmetec.PageControl;
 using Zalmetec.Framework.UI.Admin;
 
 
 namespace Zalmetec.Gongxiang.UI.Admin
 {
-	public class ExamLog : Manage
+	public partial class ExamLog : Manage
 	{
-		static ExamLog() { ZalmetecCode.Startup(); }
 	}
 }

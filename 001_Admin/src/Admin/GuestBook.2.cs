@@ -8,8 +8,7 @@ using Zalmetec.Framework.UI.Admin;
 
 namespace Zalmetec.Gongxiang.UI.Admin
 {
-    public class GuestBook : Manage
+    public partial class GuestBook : Manage
     {
-        static GuestBook() { ZalmetecCode.Startup(); }
     }
 }

@@ -1,6 +1,5 @@
 using System.Web.UI.WebControls;
 using Zalmetec.Framework.UI;
-using Zalmetec.Files;
 namespace Zalmetec.Gongxiang.UI.Admin
 {
 	public class Home : Zalmetec.Framework.UI.Admin.Kernel

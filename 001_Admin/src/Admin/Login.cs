@@ -4,8 +4,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Zalmetec;
-using Zalmetec.ZalmetecSQL;
-using Zalmetec.ZalmetecSQL.ZalmetecSysTable;
 namespace Zalmetec.Gongxiang.UI.Admin
 {
 	/// <summary>

@@ -1,7 +1,5 @@
 using System.Web.UI.WebControls;
 using Zalmetec.Framework.UI;
-using Zalmetec.Framework.SQL;
-using Zalmetec.Files;
 namespace Zalmetec.Gongxiang.UI.Admin
 {
 	public class RegisterKey : Zalmetec.Framework.UI.Admin.Kernel

@@ -1,9 +1,5 @@
 using System.Web.UI.WebControls;
 using Zalmetec.Framework.UI;
-using Zalmetec.Files;
-using Zalmetec.FileSystemObject;
-using Zalmetec.FileSystemObject.Path;
-using Zalmetec.FileSystemObject.IO;
 namespace Zalmetec.Gongxiang.UI.Admin
 {
 	public class Skin : Zalmetec.Framework.UI.Admin.Kernel

@@ -1,9 +1,6 @@
 using System.Web.UI.WebControls;
-using Zalmetec.Gongxiang.DataProvider.Common;
 using Zalmetec.Framework.UI;
 using Zalmetec.Framework.Utils;
-using Zalmetec.Framework.SQL;
-using Zalmetec.Files;
 namespace Zalmetec.Gongxiang.UI.Admin
 {
 	public class UserView : Zalmetec.Framework.UI.Admin.Kernel

@@ -4,11 +4,8 @@ namespace Zalmetec.Gongxiang.UI.Admin.School
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using Zalmetec.Framework.UI;
-	using Zalmetec.Framework.SQL;
 	using Zalmetec.Framework.Utils;
-	using Zalmetec.Gongxiang.DataProvider.Common;
-	using Zalmetec.Files;
-	public class Course : Zalmetec.Framework.UI.Admin.Manage
+	public partial class Course : Zalmetec.Framework.UI.Admin.Manage
 	{
 		public Course()
 		{

@@ -4,11 +4,8 @@ namespace Zalmetec.Gongxiang.UI.Admin.School
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using Zalmetec.Framework.UI;
-	using Zalmetec.Framework.SQL;
 	using Zalmetec.Framework.Utils;
-	using Zalmetec.Gongxiang.DataProvider.Common;
-	using Zalmetec.Files;
-	public class RaterResults : Zalmetec.Framework.UI.Admin.Manage
+	public partial class RaterResults : Zalmetec.Framework.UI.Admin.Manage
 	{
 		public RaterResults()
 		{

@@ -104,9 +104,9 @@ namespace Zalmetec.Jingpin.UI.Plugins
             Hashtable HT = new Hashtable();
             foreach (Control val in PanelInsert.Controls)
             {
-                if (val is FormControl.IWebControls)
+                if (val is IWebControls)
                 {
-                    HT.Add(val.ID.Remove(0, val.ID.IndexOf('_') + 1), (val as FormControl.IWebControls).ControlValue);
+                    HT.Add(val.ID.Remove(0, val.ID.IndexOf('_') + 1), (val as IWebControls).ControlValue);
                 }
             }
             HT.Add("InputIP", CFetch.UserIp);

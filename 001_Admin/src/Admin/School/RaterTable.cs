@@ -1,12 +1,9 @@
-using Zalmetec.Dso;
-using Zalmetec.PageControl;
 using Zalmetec.Framework.UI.Admin;
 using System.Web.UI.WebControls;
 
 namespace Zalmetec.Gongxiang.UI.Admin.School
 {
-	public class RaterTable : Manage
+	public partial class RaterTable : Manage
 	{
-        static RaterTable() { ZalmetecCode.Startup(); }
 	}
 }

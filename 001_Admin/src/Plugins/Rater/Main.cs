@@ -3,7 +3,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Zalmetec.Framework.UI;
 using Zalmetec.Framework.Utils;
-using Zalmetec.Gongxiang.DataProvider.Common;
 namespace Zalmetec.Gongxiang.UI.Plugins.Rater
 {
 	public class Main : Origin

@@ -5,7 +5,6 @@ using Zalmetec.Framework.Common;
 using Zalmetec.Framework.Data;
 using Zalmetec.Jingpin.UI.Admin;
 using Zalmetec.Framework.UI;
-using Zalmetec.Jingpin.Core;
 using System.Data.Common;
 
 namespace Zalmetec.Jingpin.UI

@@ -2,7 +2,6 @@ using System;
 using Zalmetec.Framework.Utils;
 using Zalmetec.Framework.Template;
 using Zalmetec.Framework.UI;
-using Zalmetec.Framework.UI.Data;
 
 namespace Zalmetec.Jingpin.UI
 {

@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Web.Configuration;
+using Zalmetec.Framework.Utils;
+
+namespace Zalmetec.Framework.Data {
+	/// <summary>
+	/// 数据库访问
+	/// </summary>
+	public class DBHelper {
+		private readonly DbProviderFactory factory;
+		private readonly string connectionString;
+		private readonly List<KeyValuePair<string, object>> parameters = new List<KeyValuePair<string, object>>();
+
+		/// <summary>
+		/// 当前网站的 DataLink 数据库
+		/// </summary>
+		public DBHelper() : this(CAppSettings.DataLink, WebConfigurationManager.ConnectionStrings["DataLink"].ProviderName) {
+		}
+
+		public DBHelper(string path, string providerInvariantName) {
+			factory = DbProviderFactories.GetFactory(providerInvariantName);
+			connectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + CFile.FullPath(path);
+		}
+
+		/// <summary>
+		/// 加入参数，按 SQL 中出现的顺序
+		/// </summary>
+		public void ParameterAdd(string name, object value) {
+			parameters.Add(new KeyValuePair<string, object>(name, value ?? DBNull.Value));
+		}
+
+		public void ParameterClear() {
+			parameters.Clear();
+		}
+
+		private DbCommand Command(string sql) {
+			DbConnection connection = factory.CreateConnection();
+			connection.ConnectionString = connectionString;
+			connection.Open();
+			DbCommand command = connection.CreateCommand();
+			command.CommandText = sql;
+			foreach (KeyValuePair<string, object> pair in parameters) {
+				DbParameter parameter = command.CreateParameter();
+				parameter.ParameterName = pair.Key;
+				parameter.Value = pair.Value;
+				command.Parameters.Add(parameter);
+			}
+			return command;
+		}
+
+		public int ExecuteNonQuery(string sql) {
+			DbCommand command = Command(sql);
+			using (command.Connection) return command.ExecuteNonQuery();
+		}
+
+		public DataSet ExecuteDataSet(string sql) {
+			DataSet ds = new DataSet();
+			DataTable table = ds.Tables.Add();
+			using (DbDataReader reader = ExecuteReader(sql)) table.Load(reader);
+			return ds;
+		}
+
+		/// <summary>
+		/// 关闭读取器时连接随之关闭
+		/// </summary>
+		public DbDataReader ExecuteReader(string sql) {
+			return Command(sql).ExecuteReader(CommandBehavior.CloseConnection);
+		}
+	}
+}

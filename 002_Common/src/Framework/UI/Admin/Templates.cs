@@ -1,0 +1,7 @@
+namespace Zalmetec.Framework.UI.Admin {
+	/// <summary>
+	/// 模板管理
+	/// </summary>
+	public class Templates : Kernel {
+	}
+}

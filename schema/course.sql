@@ -1,0 +1,20 @@
+-- 课程版数据库 (course/default/Files/Database/jingpin.config): SQLite, through the Jet stand-in (stubs/JetOleDb.cs)
+create table C_User (ID integer primary key autoincrement, UserName text, Password text, Name text, Lock integer, UserGroup integer, UserClass integer, IsAdmin integer, shiyan text, zuoye text, wenxian text, InputDate text);
+create table C_UserGroup (ID integer primary key autoincrement, Name text, Content text);
+create table C_UserClass (ID integer primary key autoincrement, Name text, OrderNum integer, InputDate text);
+create table C_Log (ID integer primary key autoincrement, UserID integer, Type text, TableName text, Content text, InputIP text, InputDate text);
+create table C_Word (ID integer primary key autoincrement, ParentID integer, Name text, Content text, Link text, OrderNum integer, InputDate text);
+create table C_Bbs (ID integer primary key autoincrement, ClassID integer, ParentId integer, UserID integer, Title text, Content text, InputIP text, InputDate text);
+create table C_BbsClass (ID integer primary key autoincrement, Name text, OrderNum integer, InputDate text);
+create table C_GuestBook (ID integer primary key autoincrement, Name text, Content text, ReContent text, ReInputDate text, InputIP text, InputDate text);
+create table C_Faq (ID integer primary key autoincrement, Title text, Content text, ReUserID integer, ReContent text, ReInputDate text, InputIP text, InputDate text);
+create table C_Photo (ID integer primary key autoincrement, ClassID integer, Name text, Pic text, InputDate text);
+create table C_PhotoClass (ID integer primary key autoincrement, Name text, OrderNum integer, InputDate text);
+create table C_Task (ID integer primary key autoincrement, ClassID integer, UserID integer, Title text, Content text, ReContent text, ReInputDate text, InputIP text, InputDate text);
+create table C_TaskClass (ID integer primary key autoincrement, Name text, UserClass integer, OrderNum integer, InputDate text);
+create table C_Data (ID integer primary key autoincrement, UserID integer, Title text, Content text, InputIP text, InputDate text);
+create table C_Exam (ID integer primary key autoincrement, ClassID integer, Type integer, Title text, Content text, Answer text, Pic text);
+create table C_ExamClass (ID integer primary key autoincrement, Name text, Config text, OrderNum integer);
+create table C_Vocabulary (ID integer primary key autoincrement, Title1 text, Title2 text, Content text, InputDate text);
+insert into C_User (UserName, Password, Name, Lock, UserGroup, UserClass, IsAdmin, InputDate) values ('admin', '21232F297A57A5A743894A0E4A801FC3', '管理员', 1, 0, 0, 1, '2026-01-01 00:00:00');
+insert into C_UserGroup (Name, Content) values ('管理员', ',C_Word,C_GuestBook,C_Faq,C_Task,C_TaskClass,C_Exam,C_ExamClass,C_Bbs,C_BbsClass,C_Photo,C_PhotoClass,C_Vocabulary,C_Data,C_User,C_UserGroup,C_UserClass,C_Log,');
