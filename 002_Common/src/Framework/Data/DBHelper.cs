@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Data.Common;
 using System.Web.Configuration;
@@ -21,7 +22,9 @@ namespace Zalmetec.Framework.Data {
 		}
 
 		public DBHelper(string path, string providerInvariantName) {
-			factory = DbProviderFactories.GetFactory(providerInvariantName);
+			// 按网站 web.config 的 system.data 注册取得（Mono 的 GetFactory(name) 只读 machine.config）
+			DataTable providers = ((DataSet)ConfigurationManager.GetSection("system.data")).Tables[0];
+			factory = DbProviderFactories.GetFactory(providers.Select("InvariantName='" + providerInvariantName + "'")[0]);
 			connectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + CFile.FullPath(path);
 		}
 
