@@ -81,11 +81,12 @@ public class Browser
     public string Post(string button, params string[] fields)
     {
         var form = new List<KeyValuePair<string, string>>();
-        foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\" name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\""))
+        string page = Html.Substring(0, Html.IndexOf("</form>"));
+        foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\""))
             form.Add(new(m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value)));
         for (int i = 0; i < fields.Length; i += 2) form.Add(new(fields[i], fields[i + 1]));
         form.Add(new(button, "x"));
-        string action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
+        string action = WebUtility.HtmlDecode(Regex.Match(page, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
         return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(Url, action)) { Content = new FormUrlEncodedContent(form) });
     }
 
