@@ -68,6 +68,7 @@ public class Browser
     public Uri Url;
     public string Html;
     public HttpStatusCode Status;
+    public string ContentType;
 
     public Browser()
     {
@@ -90,12 +91,15 @@ public class Browser
         return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(Url, action)) { Content = new FormUrlEncodedContent(form) });
     }
 
+    public byte[] Bytes(string url) => http.GetByteArrayAsync(url).Result;
+
     string Send(HttpRequestMessage request)
     {
         if (Url != null) request.Headers.Referrer = Url;
         var response = http.SendAsync(request).Result;
         Url = response.RequestMessage.RequestUri;
         Status = response.StatusCode;
+        ContentType = response.Content.Headers.ContentType?.MediaType;
         return Html = response.Content.ReadAsStringAsync().Result;
     }
 }
