@@ -45,7 +45,9 @@ CONF
 
 trap 'kill $(jobs -p) 2>/dev/null; wait' EXIT INT TERM
 /usr/bin/python3 -u -m aiosmtpd -n -l 127.0.0.1:$SMTP_PORT > "$WORK/smtp.log" 2>&1 &
-LD_LIBRARY_PATH=$SITE/bin fastcgi-mono-server4 /applications=/:$SITE/ /socket=tcp:127.0.0.1:$FCGI_PORT > "$WORK/mono.log" 2>&1 &
+# No file watching: Mono would restart the application, ending the request and every session, whenever
+# the course page writes a new course's web.config (a restart of this script reads changed settings files).
+MONO_MANAGED_WATCHER=disabled LD_LIBRARY_PATH=$SITE/bin fastcgi-mono-server4 /applications=/:$SITE/ /socket=tcp:127.0.0.1:$FCGI_PORT > "$WORK/mono.log" 2>&1 &
 nginx -c "$WORK/nginx.conf" -g 'daemon off;' &
 echo "蓝岭精品课程: http://127.0.0.1:$PORT/ (working copy $WORK; Ctrl-C stops)"
 wait

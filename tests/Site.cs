@@ -91,6 +91,10 @@ public class Browser
         return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(Url, action)) { Content = new FormUrlEncodedContent(form) });
     }
 
+    /// <summary>Posts the given fields to a URL, as a form elsewhere would.</summary>
+    public string Submit(string url, params string[] fields) =>
+        Send(new HttpRequestMessage(HttpMethod.Post, url) { Content = new FormUrlEncodedContent(Enumerable.Range(0, fields.Length / 2).Select(i => KeyValuePair.Create(fields[2 * i], fields[2 * i + 1]))) });
+
     public byte[] Bytes(string url) => http.GetByteArrayAsync(url).Result;
 
     string Send(HttpRequestMessage request)
