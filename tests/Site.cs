@@ -57,6 +57,9 @@ public class Site
         return output.Trim();
     }
 
+    /// <summary>Runs a shell command in the working copy's site folder.</summary>
+    public void Shell(string command) => Process.Start("bash", ["-c", $"cd '{File("")}' && {command}"]).WaitForExit();
+
     public const string School = "Files/Database/school.config";
     public const string Course = "course/default/Files/Database/jingpin.config";
 }
