@@ -24,7 +24,7 @@ public class Site
         start.Environment["SMTP_PORT"] = "12525";
         start.Environment["WORK"] = Work;
         process = Process.Start(start);
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => process.Kill(true);
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => { process.Kill(true); process.WaitForExit(); Directory.Delete(Work, true); };
         using var http = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
         for (var until = DateTime.Now.AddMinutes(5); ; Thread.Sleep(1000))
         {

@@ -14,7 +14,6 @@ namespace Zalmetec.Gongxiang.UI
 		}
 		public void ProcessRequest(HttpContext context)
 		{
-			table = CFetch.Get("table");
 			new Zalmetec.Gongxiang.UI.Admin.Login().GetLogin(context.Request.Form["TB_UserName"], context.Request.Form["TB_Password"]);
 			context.Response.Write(((System.Collections.Hashtable)CSession.Get("Login"))["Name"]);
 		}
