@@ -44,7 +44,7 @@ public class HomeTests
                 Assert.EndsWith("/login.aspx?url=%2f", b.Url.ToString());
                 Assert.Contains("用户名或密码错误", b.Post("ButtonSite", "TB_SitePassword", "wrong"));
                 b.Get("/login.aspx?url=%2f");
-                string html = b.Post("ButtonSite", "TB_SitePassword", "jingpin", "CB_Cookies", remember ? "on" : "");
+                string html = remember ? b.Post("ButtonSite", "TB_SitePassword", "jingpin", "CB_Cookies", "on") : b.Post("ButtonSite", "TB_SitePassword", "jingpin");
                 Assert.Contains("<p class=\"test\">x</p>", html);
             }
         }
