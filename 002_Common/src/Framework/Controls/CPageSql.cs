@@ -32,7 +32,8 @@ namespace Zalmetec.Framework.Controls {
 				DataTable all = DBHelperShortcut.Select(Table, Where, Order).Tables[0];
 				DataTable page = all.Clone();
 				count = all.Rows.Count;
-				for (int i = (Current - 1) * pageSize; i < Math.Min(count, Current * pageSize); i++) page.ImportRow(all.Rows[i]);
+				int first = (Current - 1) * pageSize;
+				for (int i = first; i < Math.Min(count, first + pageSize); i++) page.ImportRow(all.Rows[i]);
 				return page;
 			}
 		}

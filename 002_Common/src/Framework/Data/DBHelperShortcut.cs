@@ -13,6 +13,10 @@ namespace Zalmetec.Framework.Data {
 			return string.IsNullOrEmpty(where) ? string.Empty : " where " + where;
 		}
 
+		private static string Order(string order) {
+			return string.IsNullOrEmpty(order) ? string.Empty : " order by " + order;
+		}
+
 		public static DataSet Select(string table) {
 			return Select(table, null, null);
 		}
@@ -22,7 +26,7 @@ namespace Zalmetec.Framework.Data {
 		}
 
 		public static DataSet Select(string table, string where, string order) {
-			return new DBHelper().ExecuteDataSet("select * from [" + table + "]" + Where(where) + (string.IsNullOrEmpty(order) ? string.Empty : " order by " + order));
+			return new DBHelper().ExecuteDataSet("select * from [" + table + "]" + Where(where) + Order(order));
 		}
 
 		/// <summary>
@@ -47,7 +51,7 @@ namespace Zalmetec.Framework.Data {
 		}
 
 		public static string Row(string table, string field, string where, string order) {
-			DataTable dt = new DBHelper().ExecuteDataSet("select top 1 [" + field + "] from [" + table + "]" + Where(where) + (string.IsNullOrEmpty(order) ? string.Empty : " order by " + order)).Tables[0];
+			DataTable dt = new DBHelper().ExecuteDataSet("select top 1 [" + field + "] from [" + table + "]" + Where(where) + Order(order)).Tables[0];
 			return dt.Rows.Count == 0 ? string.Empty : dt.Rows[0][0].ToString();
 		}
 
