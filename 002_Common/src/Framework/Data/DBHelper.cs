@@ -62,15 +62,15 @@ namespace Zalmetec.Framework.Data {
 		public DataSet ExecuteDataSet(string sql) {
 			DataSet ds = new DataSet();
 			DataTable table = ds.Tables.Add();
-			using (DbDataReader reader = ExecuteReader(sql)) table.Load(reader);
+			using (DbDataReader reader = Command(sql).ExecuteReader(CommandBehavior.CloseConnection)) table.Load(reader);
 			return ds;
 		}
 
 		/// <summary>
-		/// 关闭读取器时连接随之关闭
+		/// 结果先读入内存、连接随即关闭：调用者未关闭读取器（如 Terminator 结束输出）时也不占住 SQLite 数据库
 		/// </summary>
 		public DbDataReader ExecuteReader(string sql) {
-			return Command(sql).ExecuteReader(CommandBehavior.CloseConnection);
+			return ExecuteDataSet(sql).CreateDataReader();
 		}
 	}
 }
