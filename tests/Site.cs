@@ -24,13 +24,21 @@ public class Site
         start.Environment["SMTP_PORT"] = "12525";
         start.Environment["WORK"] = Work;
         process = Process.Start(start);
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => { process.Kill(true); process.WaitForExit(); Directory.Delete(Work, true); };
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => Stop();
         using var http = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
         for (var until = DateTime.Now.AddMinutes(5); ; Thread.Sleep(1000))
         {
             try { if (http.GetAsync(Root).Result.StatusCode == HttpStatusCode.OK) break; }
             catch when (DateTime.Now < until && !process.HasExited) { }
         }
+    }
+
+    /// <summary>Stops the site as Ctrl-C does (start.sh stops its servers), then removes the working copy.</summary>
+    void Stop()
+    {
+        Process.Start("kill", ["-INT", process.Id.ToString()]).WaitForExit();
+        if (!process.WaitForExit(20000)) process.Kill(true);
+        Directory.Delete(Work, true);
     }
 
     public string File(string path) => Path.Combine(Work, "site", path);
@@ -51,7 +59,7 @@ public class Site
     /// <summary>Runs SQL on a working copy's database with the sqlite3 shell; its output.</summary>
     public string Sql(string database, string sql)
     {
-        var run = Process.Start(new ProcessStartInfo("sqlite3", [File(database), sql]) { RedirectStandardOutput = true });
+        var run = Process.Start(new ProcessStartInfo("sqlite3", ["-cmd", ".timeout 5000", File(database), sql]) { RedirectStandardOutput = true });
         string output = run.StandardOutput.ReadToEnd();
         run.WaitForExit();
         return output.Trim();
