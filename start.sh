@@ -34,6 +34,7 @@ http {
 		root $SITE;
 		location / {
 			rewrite ^(.*/)$ \$1default.aspx last;
+			if (-d \$request_filename) { rewrite ^(.*)$ \$scheme://\$http_host\$1/ permanent; }
 			fastcgi_pass 127.0.0.1:$FCGI_PORT;
 			include /etc/nginx/fastcgi_params;
 			fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;

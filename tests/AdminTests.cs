@@ -44,8 +44,12 @@ public class AdminTests
     [Fact]
     public void HandlerLogsInAndWritesTheName()
     {
-        Assert.Equal("Teacher Wang", new Browser().Submit(Course + "userlogin.ashx?table=C_Bbs", "TB_UserName", "teacher", "TB_Password", "admin"));
-        Assert.Contains("用户名或密码错误", new Browser().Submit(Course + "userlogin.ashx?table=C_Bbs", "TB_UserName", "teacher", "TB_Password", "x"));
+        string Handler(string user, string password = "admin") => new Browser().Submit(Course + "userlogin.ashx?table=C_Bbs", "TB_UserName", user, "TB_Password", password);
+        site.Sql(Site.Course, "insert into C_User (UserName, Password, Name, Lock, UserGroup, IsAdmin) values ('locked3', '21232F297A57A5A743894A0E4A801FC3', 'L', 0, 0, 1)");
+        Assert.Equal("Student Li", Handler("student"));
+        Assert.EndsWith("C_Bbs", Logins(Site.Course));
+        Assert.Contains("用户名或密码错误", Handler("teacher", "x"));
+        Assert.Contains("该用户已被锁定", Handler("locked3"));
     }
 
     [Fact]
@@ -137,7 +141,7 @@ public class AdminTests
         Assert.Contains("请输入正确的电子邮件", Add("math", "nomail"));
         Assert.Contains("该目录名已经存在", Add("default", "a@b.cn"));
         foreach (string dir in new[] { "math", "physics" }) Add(dir, dir + "@school.cn");
-        Assert.Contains("该目录名已经存在", Add("math", "a@b.cn"));
+        Assert.Contains("该目录名已经存在", Add("Math", "a@b.cn"));
         Add("outside", "", "1");
         Assert.Contains("Course outside outside", b.Html);
         Assert.False(Directory.Exists(site.File("course/outside")));

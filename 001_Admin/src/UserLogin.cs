@@ -14,7 +14,7 @@ namespace Zalmetec.Gongxiang.UI
 		}
 		public void ProcessRequest(HttpContext context)
 		{
-			new Zalmetec.Gongxiang.UI.Admin.Login().GetLogin(context.Request.Form["TB_UserName"], context.Request.Form["TB_Password"]);
+			new Zalmetec.Jingpin.UI.Admin.Login().GetLogin(context.Request.Form["TB_UserName"], context.Request.Form["TB_Password"]);
 			context.Response.Write(((System.Collections.Hashtable)CSession.Get("Login"))["Name"]);
 		}
 		static UserLogin()
