@@ -95,7 +95,7 @@ public class CourseTests
         Assert.Contains("action=delete", teacher.Get(Root + "system/bbs/?action=show&id=" + topic + "&class=" + board));
         teacher.Get(Root + "system/bbs/?action=delete&id=" + topic);
         Assert.Equal("0", site.Sql(Site.Course, $"select count(*) from C_Bbs where ID={topic} or ParentId={topic}"));
-        Assert.Equal("Delete Insert Insert Reply", site.Sql(Site.Course, "select group_concat(Type, ' ') from (select Type from C_Log where TableName='C_Bbs' order by Type)"));
+        Assert.Equal("Delete Insert Insert Reply", site.Sql(Site.Course, "select group_concat(Type, ' ') from (select Type from C_Log where TableName='C_Bbs' and Type<>'Login' order by Type)"));
     }
 
     [Fact]
