@@ -39,6 +39,7 @@ public class AdminTests
         Admin(Course, "student");
         Assert.EndsWith("SystemName", Logins(Site.Course));
         Assert.Contains("<h1>课程首页</h1>", Admin(Course, "teacher").Html);
+        Assert.Equal(site.Root, Admin("/", query: "?url=http%3a%2f%2fexample.invalid%2f").Url);
     }
 
     [Fact]
@@ -140,6 +141,7 @@ public class AdminTests
         Assert.Contains("目录名只能是英文字母", Add("bad1", "a@b.cn"));
         Assert.Contains("请输入正确的电子邮件", Add("math", "nomail"));
         Assert.Contains("该目录名已经存在", Add("default", "a@b.cn"));
+        Assert.Contains("该目录名已经存在", Add("Default", "a@b.cn"));
         foreach (string dir in new[] { "math", "physics" }) Add(dir, dir + "@school.cn");
         Assert.Contains("该目录名已经存在", Add("Math", "a@b.cn"));
         Add("outside", "", "1");

@@ -38,6 +38,10 @@ public class CourseTests
         Assert.EndsWith("/course/default/system/user.aspx", b.Url.AbsolutePath);
         Assert.Contains("Teacher Wang", b.Html);
         Assert.DoesNotContain("Student Li", b.Html);
+        b = new Browser();
+        b.Get(Root + "system/login.aspx?url=http%3a%2f%2fexample.invalid%2f");
+        b.Post("ButtonLogin", "TB_UserName", "student", "TB_Password", "admin");
+        Assert.Equal("127.0.0.1", b.Url.Host);
     }
 
     [Fact]
@@ -54,9 +58,9 @@ public class CourseTests
         Assert.Contains("Student Li 2", Login("student").Get(Root + "system/user.aspx?action=show&id=" + id));
 
         b.Get(Root + "system/user.aspx?action=update");
-        b.Post("ButtonUpdate", "TB_Name", "Student Li", "TB_Password", "secret");
+        b.Post("ButtonUpdate", "TB_Name", "Student Li", "TB_Password", "it's");
         Assert.Contains("用户名或密码错误", Login("student").Html);
-        b = Login("student", "secret");
+        b = Login("student", "it's");
         b.Get(Root + "system/user.aspx?action=update");
         b.Post("ButtonUpdate", "TB_Name", "Student Li", "TB_Password", "admin");
         b.Get(Root + "system/user.aspx");
@@ -85,6 +89,7 @@ public class CourseTests
         Assert.Contains("Hello - Student Li", html);
         Assert.Contains("<p class=\"reply\">A reply - Student Li</p>", html);
         Assert.DoesNotContain("action=delete", html);
+        Assert.Contains("您没有管理该项的权限", b.Get(Root + "system/bbs/?action=delete&id=" + topic));
 
         html = b.Get(Root + "system/bbs/?action=search&keyword=Second");
         Assert.Contains("Second topic", html);
@@ -131,6 +136,9 @@ public class CourseTests
             var teacher = Login("teacher");
             teacher.Get(Root + "system/guestbook/");
             string id = site.Sql(Site.Course, "select ID from C_GuestBook where Content='First message'");
+            visitor.Get(Root + "system/guestbook/?action=delete&id=" + id);
+            visitor.Get(Root + "system/guestbook/?action=update&id=" + id);
+            Assert.Contains("您没有管理该项的权限", visitor.Post("ButtonUpdate", "TB_ReContent", "Spam"));
             teacher.Get(Root + "system/guestbook/?action=update&id=" + id);
             teacher.Post("ButtonUpdate", "TB_ReContent", "Thanks");
             html = visitor.Get(Root + "system/guestbook/");
@@ -160,6 +168,9 @@ public class CourseTests
         Assert.Contains("Question B", html);
 
         string id = site.Sql(Site.Course, "select ID from C_Faq where Title='Question A'");
+        visitor.Get(Root + "system/faq/?action=delete&id=" + id);
+        visitor.Get(Root + "system/faq/?action=update&id=" + id);
+        Assert.Contains("您没有管理该项的权限", visitor.Post("ButtonUpdate", "TB_ReContent", "Spam"));
         teacher.Get(Root + "system/faq/?action=update&id=" + id);
         teacher.Post("ButtonUpdate", "TB_ReContent", "Answer A");
         string teacherId = site.Sql(Site.Course, "select ID from C_User where UserName='teacher'");

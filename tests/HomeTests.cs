@@ -23,6 +23,8 @@ public class HomeTests
         Assert.Contains("[ test: 参数个数错误 (2) ]", html);
 
         Assert.Equal(@"No: Files\Templates\missing", b.Get("/?name=missing").Trim());
+        Assert.Equal(@"No: Files\Templates\Q&amp;A", b.Get("/?name=Q%26A").Trim());
+        Assert.DoesNotContain("课程首页", b.Get("/?name=../../course/default/Files/Templates/Default"));
     }
 
     [Fact]
@@ -47,6 +49,14 @@ public class HomeTests
                 string html = remember ? b.Post("ButtonSite", "TB_SitePassword", "jingpin", "CB_Cookies", "on") : b.Post("ButtonSite", "TB_SitePassword", "jingpin");
                 Assert.Contains("<p class=\"test\">x</p>", html);
             }
+            var o = new Browser();
+            o.Get("/login.aspx?url=http%3a%2f%2fexample.invalid%2f");
+            o.Post("ButtonSite", "TB_SitePassword", "jingpin");
+            Assert.Equal("127.0.0.1", o.Url.Host);
+            using var raw = new HttpClient(new HttpClientHandler { UseCookies = false, AllowAutoRedirect = false });
+            var forged = new HttpRequestMessage(HttpMethod.Get, site.Root);
+            forged.Headers.Add("Cookie", "Password=1");
+            Assert.Equal(302, (int)raw.Send(forged).StatusCode);
         }
         finally { site.Config("", "Page.OpenSystem", "true"); }
     }
@@ -54,7 +64,7 @@ public class HomeTests
     [Fact]
     public void UserGateLogsInAndMailsTheVendorOnce()
     {
-        site.Sql(Site.School, "insert into C_User (UserName, Password, Name, Lock, UserGroup, IsAdmin) values ('locked', '21232F297A57A5A743894A0E4A801FC3', 'L', 0, 0, 0)");
+        site.Sql(Site.School, "insert into C_User (UserName, Password, Name, Lock, UserGroup, IsAdmin) values ('locked', '21232F297A57A5A743894A0E4A801FC3', 'L', 0, 0, 0), ('o''neil', '21232F297A57A5A743894A0E4A801FC3', 'O', 1, 0, 0)");
         site.Config("", "Page.OpenSystem", "user");
         try
         {
@@ -71,6 +81,9 @@ public class HomeTests
             b.Get("/login.aspx?url=%2f");
             b.Post("ButtonUser", "TB_UserName", "admin", "TB_Password", "admin");
             Assert.Equal(mails + 1, Mails());
+            b = new Browser();
+            b.Get("/login.aspx?url=http%3a%2f%2fexample.invalid%2f");
+            Assert.Contains("<p class=\"test\">x</p>", b.Post("ButtonUser", "TB_UserName", "o'neil", "TB_Password", "admin"));
         }
         finally { site.Config("", "Page.OpenSystem", "true"); }
     }

@@ -35,6 +35,9 @@ public class PluginTests
         Assert.DoesNotContain("action=update", student.Html);
 
         string task = Id("C_Task", "Title='Task one'");
+        Assert.Contains("您没有管理该项的权限", student.Get(Root + "system/task/?action=delete&id=" + task));
+        student.Get(Root + "system/task/?action=update&id=" + task);
+        Assert.Contains("您没有管理该项的权限", student.Post("ButtonUpdate", "TB_ReContent", "Self"));
         var teacher = CourseTests.Login("teacher");
         teacher.Get(Root + "system/task/");
         teacher.Get(Root + "system/task/?action=update&id=" + task);
@@ -61,6 +64,12 @@ public class PluginTests
             teacher.Post("ButtonInsert", "TB_Title", name, "TB_Content", $"/course/default/upload/file/{name}.txt");
         }
         Assert.Contains("href=\"/course/default/upload/file/slides.txt\">slides</a>", teacher.Html);
+        File.WriteAllText(site.File("course/default/page.txt"), "page");
+        teacher.Get(Root + "system/data/?action=upload");
+        teacher.Post("ButtonInsert", "TB_Title", "page", "TB_Content", "/course/default/page.txt");
+        teacher.Get(Root + "system/data/?action=delete&id=" + Id("C_Data", "Title='page'"));
+        Assert.True(File.Exists(site.File("course/default/page.txt")));
+        Assert.Contains("您没有管理该项的权限", CourseTests.Login("student").Get(Root + "system/data/?action=delete&id=" + Id("C_Data", "Title='slides'")));
         teacher.Get(Root + "system/data/?action=delete&id=" + Id("C_Data", "Title='notes'"));
         Assert.False(File.Exists(site.File("course/default/upload/file/notes.txt")));
         Assert.DoesNotContain(">notes</a>", teacher.Html);
@@ -83,9 +92,10 @@ public class PluginTests
         string single = Regex.Match(html, "Single (\\d)").Groups[1].Value;
         string Q(string title) => Id("C_Exam", $"Title='{title}'");
         html = b.Post("ButtonAnswer", Q("Single " + single), single == "1" ? "A" : "B", Q("Multiple"), "A", Q("Multiple"), "C",
-            Q("Judge"), "错", Q("Blank"), "Beijing");
+            Q("Judge"), "\"错\"", Q("Blank"), "Beijing");
         Assert.Contains("您得到的分数是：45分", html);
         Assert.Contains("答案：A,C", html);
+        Assert.Contains("value=\"&quot;错&quot;\"", html);
         Assert.Equal("A,C", b.Get(Root + "examanswer.ashx?id=" + Q("Multiple")));
         b.Get(Root + "system/exam/");
         b.Post("ButtonShow", "DDL_Class", Id("C_ExamClass", "Name='Paper'"));
@@ -137,8 +147,11 @@ public class PluginTests
         Assert.Contains("value=\"/course/default/upload/file/old.doc\"", b.Get(Root + "system/custom/?action=shiyan"));
         Assert.Contains("文件更新成功！", b.Post("ButtonShiyan", "TB_ShiyanContent", "/course/default/upload/file/new.doc"));
         Assert.False(File.Exists(site.File("course/default/upload/file/old.doc")));
+        File.WriteAllText(site.File("course/default/keep.txt"), "keep");
+        site.Sql(Site.Course, "update C_User set zuoye='/course/default/keep.txt' where UserName='student'");
         b.Get(Root + "system/custom/?action=zuoye");
         Assert.Contains("文件更新成功！", b.Post("ButtonZuoye", "TB_ZuoyeContent", "/course/default/upload/file/hw.doc"));
+        Assert.True(File.Exists(site.File("course/default/keep.txt")));
         Assert.Contains("value=\"/course/default/upload/file/hw.doc\"", b.Get(Root + "system/custom/?action=zuoye"));
         b.Get(Root + "system/custom/?action=wenxian");
         Assert.Contains("翻译文献信息更新成功！", b.Post("ButtonWenxian", "TB_WenxianContent", "Paper on rivers"));

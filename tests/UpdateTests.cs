@@ -53,6 +53,9 @@ public class UpdateTests
         Assert.Equal("[{\"count\":\"1\", \"name\":\"chem\"}]", new Browser().Get("/update.aspx?action=coursefileone&name=chem&database=chem_test"));
         Assert.True(File.Exists(site.File("course/chem/Files/Templates/v33.html")));
         Assert.Equal("admin", site.Sql("course/chem/Files/Database/chem_test.mdb", "select UserName from C_User where ID=1"));
+        site.Shell("mkdir -p outside/Files && echo keep > outside/Files/keep.txt");
+        Assert.Contains("目录名只能是英文字母", new Browser().Get("/update.aspx?action=coursefileone&name=..%2foutside&database=x"));
+        Assert.True(File.Exists(site.File("outside/Files/keep.txt")));
 
         string hosted = site.Sql(Site.School, "select count(*) || ' ' || group_concat(Name, ',') || ',' from C_Course where IsLannovex=0");
         string json = new Browser().Get("/update.aspx?action=coursefile");

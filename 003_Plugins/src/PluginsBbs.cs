@@ -59,6 +59,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
                         GetListDataBind();
                         break;
                     case "delete":
+                        if (!IsAdmin) new Terminator().Throw(Language.Get("PowerError"));
                         DBHelperShortcut.Delete(Table, "ParentId=" + id);
                         DBHelperShortcut.Delete(Table, "ID=" + id);
                         Kernel.InsertLog("Delete", Table, id);

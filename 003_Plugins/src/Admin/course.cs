@@ -80,7 +80,7 @@ namespace Zalmetec.Jingpin.UI.Admin
                 }
                 else
                 {
-                    if (DBHelperShortcut.Exists("c_course", "dirname = '" + DirName + "'") || DirName == "default")
+                    if (DBHelperShortcut.Exists("c_course", "dirname = '" + DirName + "'") || DirName.ToLower() == "default")
                     {
                         new Terminator().Throw(Language.Get("LikeError"));
                     }

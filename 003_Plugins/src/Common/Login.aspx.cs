@@ -14,12 +14,12 @@ namespace Zalmetec.Jingpin.UI.Common
 
 		protected void Login_Click(object sender, EventArgs e)
 		{
-			string username = CText.SqlEncode(Request.Form["TB_UserName"]);
-			string password = CText.SqlEncode(Request.Form["TB_Password"]);
+			string username = Request.Form["TB_UserName"];
+			string password = Request.Form["TB_Password"];
 
 			new Admin.Login().GetLogin(username, password);
 
-			Response.Redirect(Server.UrlDecode(Request["url"]));
+			Response.Redirect(CFetch.LocalUrl(Server.UrlDecode(Request["url"]), Request.Path));
 		}
 	}
 }

@@ -40,6 +40,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
 						}
 					case "delete":
 						{
+							if (!IsAdmin) new Terminator().Throw(Language.Get("PowerError"));
 							Delete(id);
 							Terminator.GoOne();
 							break;
@@ -97,7 +98,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
 
             string pictureRow = DBHelperShortcut.Row(Table, "content", "id=" + recordID);
 
-			CFile.FileDelete(Server.MapPath(pictureRow));
+			if (IsUpload(pictureRow)) CFile.FileDelete(Server.MapPath(pictureRow));
 
 			DBHelperShortcut.Delete(Table, "id=" + recordID);
         }

@@ -141,7 +141,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
 						}
 					}
 
-					LiteralAnswer.Text = LiteralAnswer.Text + "<input type=\"hidden\" name=\"Answer_Name_" + Request.Form.GetKey(i) + "\" value=\"" + Request.Form[i] + "\">";
+					LiteralAnswer.Text = LiteralAnswer.Text + "<input type=\"hidden\" name=\"Answer_Name_" + Request.Form.GetKey(i) + "\" value=\"" + Server.HtmlEncode(Request.Form[i]) + "\">";
 				}
 			}
 

@@ -42,6 +42,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
                 {
                     case "show":
                         PanelShow.Visible = true;
+                        if (!DBHelperShortcut.Exists(Table, "id=" + id)) Response.Redirect(Request.Path);
                         DBHelper dh = new DBHelper();
                         dh.ParameterAdd("@id", id);
                         Dr = dh.ExecuteDataSet("select * from " + Table + " where id=@id").Tables[0].DefaultView[0];
@@ -51,6 +52,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
                         PanelInsert.Visible = true;
                         break;
                     case "delete":
+                        if (!IsAdmin) new Terminator().Throw(Language.Get("PowerError"));
                         DBHelperShortcut.Delete(Table, "id=" + id);
                         Terminator.GoOne();
                         break;
@@ -91,6 +93,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
 
         protected void Update_Click(object sender, EventArgs e)
         {
+            if (!IsAdmin) new Terminator().Throw(Language.Get("PowerError"));
             Hashtable HT = new Hashtable();
             HT.Add("ReUserID", LoginKey("UserID"));
             HT.Add("ReContent", TB_ReContent.Text);

@@ -34,6 +34,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
                 switch (action)
                 {
                     case "delete":
+                        if (!IsAdmin) new Terminator().Throw(Language.Get("PowerError"));
                         DBHelperShortcut.Delete(Table, "id=" + id);
                         Terminator.GoOne();
                         break;
@@ -82,6 +83,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
 
         protected void Update_Click(object sender, EventArgs e)
         {
+            if (!IsAdmin) new Terminator().Throw(Language.Get("PowerError"));
             Hashtable HT = new Hashtable();
             HT.Add("ReContent", TB_ReContent.Text);
             HT.Add("ReInputDate", CFetch.UserDate);

@@ -53,6 +53,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
 						}
 					case "delete":
 						{
+							if (!IsAdmin) new Terminator().Throw(Language.Get("PowerError"));
 							DBHelperShortcut.Delete(Table, "id=" + CFetch.Get("id", CheckGetEnum.Int));
 							InsertLog("Delete", Table, id);
 							Terminator.GoOne();
@@ -118,6 +119,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
         {
 			int id;
 			int.TryParse(CFetch.Get("ID"), out id);
+			if (!DBHelperShortcut.Exists(Table, "ID=" + id)) Response.Redirect(Request.Path);
 
 			DataView dataSource = new DBHelper().ExecuteDataSet("select * from " + Table + " where ID=" + id).Tables[0].DefaultView;
 
@@ -148,6 +150,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
 
 		protected void Update_Click(object sender, EventArgs e)
 		{
+			if (!IsAdmin) new Terminator().Throw(Language.Get("PowerError"));
 			Hashtable ht = new Hashtable();
 
 			foreach (Control control in PanelUpdate.Controls)

@@ -62,7 +62,9 @@ namespace Zalmetec.Framework.Data {
 		public DataSet ExecuteDataSet(string sql) {
 			DataSet ds = new DataSet();
 			DataTable table = ds.Tables.Add();
-			using (DbDataReader reader = Command(sql).ExecuteReader(CommandBehavior.CloseConnection)) table.Load(reader);
+			DbCommand command = Command(sql);
+			using (command.Connection)
+			using (DbDataReader reader = command.ExecuteReader()) table.Load(reader);
 			return ds;
 		}
 

@@ -68,6 +68,13 @@ namespace Zalmetec.Framework.Utils {
 			get { return Request.Browser.Browser + " " + Request.Browser.Version; }
 		}
 
+		/// <summary>
+		/// 本站的地址（以 / 开头，不以 // 或 /\ 开头）原样返回，否则返回 other
+		/// </summary>
+		public static string LocalUrl(string url, string other) {
+			return url != null && url.StartsWith("/") && !url.StartsWith("//") && !url.StartsWith("/\\") ? url : other;
+		}
+
 		public static string MapPath(string path) {
 			return HttpContext.Current.Server.MapPath(path);
 		}
@@ -81,12 +88,13 @@ namespace Zalmetec.Framework.Utils {
 
 		public static void SendMail(string to, string title, string html, string smtp, string name, string password, string from) {
 			string[] server = smtp.Split(':');
-			SmtpClient client = new SmtpClient(server[0], server.Length > 1 ? int.Parse(server[1]) : 25);
-			if (!string.IsNullOrEmpty(name)) client.Credentials = new NetworkCredential(name, password);
-			MailMessage message = new MailMessage(from, to, title, html);
-			message.IsBodyHtml = true;
-			message.BodyEncoding = message.SubjectEncoding = Encoding.UTF8;
-			client.Send(message);
+			using (SmtpClient client = new SmtpClient(server[0], server.Length > 1 ? int.Parse(server[1]) : 25))
+			using (MailMessage message = new MailMessage(from, to, title, html)) {
+				if (!string.IsNullOrEmpty(name)) client.Credentials = new NetworkCredential(name, password);
+				message.IsBodyHtml = true;
+				message.BodyEncoding = message.SubjectEncoding = Encoding.UTF8;
+				client.Send(message);
+			}
 		}
 	}
 }

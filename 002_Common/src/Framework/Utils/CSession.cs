@@ -25,12 +25,12 @@ namespace Zalmetec.Framework.Utils {
 		/// <summary>
 		/// 浏览器关闭即失效
 		/// </summary>
-		public static void Set(string name) {
-			HttpContext.Current.Response.Cookies.Add(new HttpCookie(name, "1"));
+		public static void Set(string name, string value = "1") {
+			HttpContext.Current.Response.Cookies.Add(new HttpCookie(name, value));
 		}
 
-		public static void Set(string name, int days) {
-			HttpCookie cookie = new HttpCookie(name, "1");
+		public static void Set(string name, int days, string value = "1") {
+			HttpCookie cookie = new HttpCookie(name, value);
 			cookie.Expires = DateTime.Now.AddDays(days);
 			HttpContext.Current.Response.Cookies.Add(cookie);
 		}

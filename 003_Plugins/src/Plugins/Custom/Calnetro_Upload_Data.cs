@@ -102,7 +102,7 @@ namespace Zalmetec.Jingpin.UI.Plugins.Custom
         protected void Insert(string s,string t)
         {
             string data = DBHelperShortcut.Row(Table, s, "id =" + LoginKey("UserID"));
-            if (!String.IsNullOrEmpty(data) && data!=t)
+            if (!String.IsNullOrEmpty(data) && data!=t && IsUpload(data))
             {
                 CFile.FileDelete(Server.MapPath(data));
             }

@@ -15,8 +15,7 @@ namespace Zalmetec.Framework.UI.Admin {
 
 		protected void Login_Click(object sender, EventArgs e) {
 			GetLogin(TB_UserName.Text.Trim(), TB_Password.Text);
-			string url = CFetch.Get("url");
-			Response.Redirect(url == string.Empty ? CAppSettings.SitePath : url);
+			Response.Redirect(CFetch.LocalUrl(CFetch.Get("url"), CAppSettings.SitePath));
 		}
 
 		public virtual void GetLogin(string Name, string Password) {

@@ -36,6 +36,7 @@ namespace Zalmetec.Framework.UI.Admin {
 				case "update":
 				case "copy":
 				case "show":
+					if (!DBHelperShortcut.Exists(Table, "ID=" + id)) Response.Redirect(Request.Path);
 					DataRow row = DBHelperShortcut.Select(Table, "ID=" + id).Tables[0].Rows[0];
 					foreach (Control control in PanelManage.Controls) {
 						if (control is IWebControls) (control as IWebControls).ControlValue = row[Field(control)].ToString();
@@ -73,7 +74,7 @@ namespace Zalmetec.Framework.UI.Admin {
 		/// </summary>
 		private void Delete(string id) {
 			string deleteTo = CFetch.Get("deleteto");
-			if (deleteTo != string.Empty) {
+			if (IsColumn(deleteTo)) {
 				foreach (DataRow row in DBHelperShortcut.Select(Table, "[" + deleteTo + "]=" + id).Tables[0].Rows) Delete(row["ID"].ToString());
 			}
 			DBHelperShortcut.Delete(Table, "ID=" + id);
@@ -85,6 +86,7 @@ namespace Zalmetec.Framework.UI.Admin {
 		private void Move(bool up) {
 			string field = CFetch.Get("field");
 			string orderNum = CFetch.Get("ordernum", CheckGetEnum.Int);
+			if (!IsColumn(field)) return;
 			DataView near = DBHelperShortcut.Select(Table, "[" + field + "]=" + CFetch.Get(field, CheckGetEnum.Int) + " and OrderNum" + (up ? ">" : "<") + orderNum, "OrderNum " + (up ? "asc" : "desc")).Tables[0].DefaultView;
 			if (near.Count == 0) return;
 			Hashtable fields = new Hashtable();
@@ -92,6 +94,13 @@ namespace Zalmetec.Framework.UI.Admin {
 			DBHelperShortcut.Update(Table, fields, "ID=" + CFetch.Get("id", CheckGetEnum.Int));
 			fields["OrderNum"] = orderNum;
 			DBHelperShortcut.Update(Table, fields, "ID=" + near[0]["ID"]);
+		}
+
+		/// <summary>
+		/// 是本表的字段：地址参数中的字段名只在是字段时放入 SQL
+		/// </summary>
+		private bool IsColumn(string name) {
+			return DBHelperShortcut.Select(Table, "1=0").Tables[0].Columns.Contains(name);
 		}
 
 		/// <summary>

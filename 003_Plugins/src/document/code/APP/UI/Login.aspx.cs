@@ -30,15 +30,15 @@ namespace Zalmetec.Jingpin.UI
         /// </summary>
         protected void User_Login_Click(object sender, EventArgs e)
         {
-            string name = CText.SqlEncode(Request.Form["TB_UserName"]);
-            string Pass = CText.SqlEncode(Request.Form["TB_Password"]);
+            string name = Request.Form["TB_UserName"];
+            string Pass = Request.Form["TB_Password"];
             string url = CFetch.Get("url");
 
             Admin.Login login = new Admin.Login();
             login.GetLogin(name, Pass);
 
             if (string.IsNullOrEmpty(url)) { Response.Redirect("default.aspx"); }
-            else { Response.Redirect(Server.UrlDecode(url)); }
+            else { Response.Redirect(CFetch.LocalUrl(Server.UrlDecode(url), "default.aspx")); }
         }
 
         /// <summary>
@@ -50,14 +50,14 @@ namespace Zalmetec.Jingpin.UI
             {
                 if (CB_Cookies.Checked)
                 {
-                    CCookie.Set("Password", 30);
+                    CCookie.Set("Password", 30, CText.GenerateToken(TB_SitePassword.Text.Trim()));
                 }
                 else
                 {
-                    CCookie.Set("Password");
+                    CCookie.Set("Password", CText.GenerateToken(TB_SitePassword.Text.Trim()));
                 }
 
-                Response.Redirect(Server.UrlDecode(CFetch.Get("url")));
+                Response.Redirect(CFetch.LocalUrl(Server.UrlDecode(CFetch.Get("url")), Request.Path));
             }
             else new Terminator().Throw(Language.Get("UserError"));
         }

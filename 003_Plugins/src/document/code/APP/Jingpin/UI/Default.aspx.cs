@@ -20,7 +20,7 @@ namespace Zalmetec.Jingpin.UI
         protected virtual void Page_Load(object sender, EventArgs e)
         {
             // 学校版密码
-            if (CAppSettings.ConfigGet("Page.OpenSystem") == "password" && CCookie.Get("Password") == null)
+            if (CAppSettings.ConfigGet("Page.OpenSystem") == "password" && CCookie.Get("Password") != CText.GenerateToken(CAppSettings.ConfigGet("Page.OpenSystemPassword")))
             {
                 Response.Redirect("login.aspx?url=" + Server.UrlEncode(CFetch.CurrentUrl));
             }
@@ -36,7 +36,7 @@ namespace Zalmetec.Jingpin.UI
         {
             string url = "Default";
             if (!string.IsNullOrEmpty(_name)) { url = _name; }
-            if (CFetch.Get("name") != string.Empty) { url = CFetch.Get("name"); }
+            if (CFetch.Get("name") != string.Empty) { url = CFile.FileName(CFetch.Get("name")); }
 
             string templatePath = CAppSettings.Style + url;
 
@@ -49,7 +49,7 @@ namespace Zalmetec.Jingpin.UI
                 }
                 else Response.Write(((TemplateManager)process).Process());
             }
-            else Response.Write("No: " + templatePath);
+            else Response.Write("No: " + Server.HtmlEncode(templatePath));
         }
 
         protected static string IsRegisterKeyTitle

@@ -59,5 +59,13 @@ namespace Zalmetec.Jingpin.UI.Plugins
             return DBHelperShortcut.Row("c_user", "name", "id=" + userId);
         }
 
+        /// <summary>
+        /// 是否是本网站 upload 目录下的文件：只删除上传的文件
+        /// </summary>
+        public bool IsUpload(string path)
+        {
+            return System.IO.Path.GetFullPath(Server.MapPath(path)).StartsWith(Server.MapPath(CAppSettings.SitePath + "upload/"), System.StringComparison.OrdinalIgnoreCase);
+        }
+
     }
 }

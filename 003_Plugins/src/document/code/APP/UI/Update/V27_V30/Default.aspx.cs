@@ -81,7 +81,7 @@ namespace Zalmetec.Jingpin.UI.Update
             // 创建评审表
             try
             {
-                DB.ExecuteNonQuery("CREATE TABLE [C_RaterResults] (ID autoincrement(1,1) primary key, UserID short, CourseID short, Table varchar(250), [Content] Memo, CountNum short, InputDate datetime)");
+                DB.ExecuteNonQuery("CREATE TABLE [C_RaterResults] (ID autoincrement(1,1) primary key, UserID short, CourseID short, [Table] varchar(250), [Content] Memo, CountNum short, InputDate datetime)");
             }
             catch { }
             try
@@ -91,7 +91,7 @@ namespace Zalmetec.Jingpin.UI.Update
             catch { }
             try
             {
-                DB.ExecuteNonQuery("CREATE TABLE [C_RaterUser] (ID autoincrement(1,1) primary key, Name varchar(50), UserName varchar(50), PassWord varchar(50), LastDate datetime, InputDate datetime)");
+                DB.ExecuteNonQuery("CREATE TABLE [C_RaterUser] (ID autoincrement(1,1) primary key, Name varchar(50), UserName varchar(50), PassWord varchar(50), CourseID varchar(250), LastDate datetime, InputDate datetime)");
             }
             catch { }
 

@@ -107,6 +107,8 @@ namespace Zalmetec.Jingpin.UI.Update
         /// </summary>
         public void CourseFileOne(string name, string database)
         {
+            if (!CRegExp.IsLetter(name)) new Terminator().Throw(Language.Get("C_CourseDirName", "Note"));
+            database = CFile.FileName(database);
             //扩展
             if (!database.Contains("."))
             {
