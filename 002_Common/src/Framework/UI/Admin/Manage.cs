@@ -36,8 +36,9 @@ namespace Zalmetec.Framework.UI.Admin {
 				case "update":
 				case "copy":
 				case "show":
-					if (!DBHelperShortcut.Exists(Table, "ID=" + id)) Response.Redirect(Request.Path);
-					DataRow row = DBHelperShortcut.Select(Table, "ID=" + id).Tables[0].Rows[0];
+					DataRowCollection rows = DBHelperShortcut.Select(Table, "ID=" + id).Tables[0].Rows;
+					if (rows.Count == 0) Response.Redirect(Request.Path);
+					DataRow row = rows[0];
 					foreach (Control control in PanelManage.Controls) {
 						if (control is IWebControls) (control as IWebControls).ControlValue = row[Field(control)].ToString();
 					}
