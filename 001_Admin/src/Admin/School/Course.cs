@@ -1,9 +1,18 @@
-using Zalmetec.Framework.UI.Admin;
-using System.Web.UI.WebControls;
-
 namespace Zalmetec.Gongxiang.UI.Admin.School
 {
-	public partial class Course : Manage
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+	using Zalmetec.Framework.UI;
+	using Zalmetec.Framework.Utils;
+	public partial class Course : Zalmetec.Framework.UI.Admin.Manage
 	{
+		public Course()
+		{
+		}
+		static Course()
+		{
+			ZalmetecCode.Startup();
+		}
 	}
 }

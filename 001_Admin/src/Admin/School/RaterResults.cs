@@ -1,8 +1,18 @@
-using Zalmetec.Framework.UI.Admin;
-
 namespace Zalmetec.Gongxiang.UI.Admin.School
 {
-	public partial class RaterResults : Manage
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+	using Zalmetec.Framework.UI;
+	using Zalmetec.Framework.Utils;
+	public partial class RaterResults : Zalmetec.Framework.UI.Admin.Manage
 	{
+		public RaterResults()
+		{
+		}
+		static RaterResults()
+		{
+			ZalmetecCode.Startup();
+		}
 	}
 }
