@@ -49,7 +49,7 @@ namespace Zalmetec.Jingpin.UI.Admin
 
         protected override void Manage_Click(object sender, EventArgs e)
         {
-            string Flag = CFetch.Get("action");
+            string action = CFetch.Get("action");
             string ID = CFetch.Get("ID", CheckGetEnum.Int).ToString();
             string DirName = TB_DirName.Text.Trim();
             string Name = TB_Name.Text.Trim();
@@ -67,7 +67,7 @@ namespace Zalmetec.Jingpin.UI.Admin
 
                 #region 数据库更改
 
-                if (Flag == "update")
+                if (action == "update")
                 {
                     if (!string.IsNullOrEmpty(TB_UserPassword.Text))
                     {

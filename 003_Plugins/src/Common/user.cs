@@ -32,7 +32,6 @@ namespace Zalmetec.Jingpin.UI.Common
         private void Page_Load(object sender, EventArgs e)
         {
             string action = CFetch.Get("action");
-            string id = CFetch.Get("id");
             if (IsPostBack == false)
             {
                 ViewState["BackUrl"] = CFetch.Referrer;//返回链接
@@ -128,7 +127,6 @@ namespace Zalmetec.Jingpin.UI.Common
         /// </summary>
         protected void GetUpdateDataBind()
         {
-            string id = CFetch.Get("ID");
             string sql = "select * from C_User where ID = " + Kernel.LoginKey("UserID");
             DataView dv = new DBHelper().ExecuteDataSet(sql).Tables[0].DefaultView;
 

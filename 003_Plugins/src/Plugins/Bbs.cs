@@ -146,7 +146,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
         {
             if (PanelDefault.FindControl("TB_Validate") != null) //检查是否有验证码框
             {
-                if (CSession.Get("Validate") == null || TB_Validate.Text.ToString() != CSession.Get("Validate").ToString()) //检查验证码是否正确
+                if (CSession.Get("Validate") == null || TB_Validate.Text != CSession.Get("Validate").ToString()) //检查验证码是否正确
                 {
                     new Terminator().Alert(Language.Get("ValidateError"));
                 }
@@ -161,7 +161,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
         {
             if (PanelDefault.FindControl("TB_Validate") != null) //检查是否有验证码框
             {
-                if (CSession.Get("Validate") == null || TB_Validate.Text.ToString() != CSession.Get("Validate").ToString()) //检查验证码是否正确
+                if (CSession.Get("Validate") == null || TB_Validate.Text != CSession.Get("Validate").ToString()) //检查验证码是否正确
                 {
                     new Terminator().Alert(Language.Get("ValidateError"));
                 }

@@ -25,7 +25,6 @@ namespace Zalmetec.Jingpin.UI.Plugins
 		protected void Page_Load(object sender, EventArgs e)
 		{
 			string action = CFetch.Get("action");
-			string id     = CText.SqlEncode(CFetch.Get("id"));
 
             if (!IsPostBack)
             {
@@ -149,7 +148,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
 
 			if (GetConfig(classID, 0) != 0)
 			{
-				RepeaterDanxuanShow.DataSource = (DataSet)Session["Danxuan"];
+				RepeaterDanxuanShow.DataSource = Session["Danxuan"];
 				RepeaterDanxuanShow.DataBind();
 			}
 			else
@@ -159,7 +158,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
 
 			if (GetConfig(classID, 2) != 0)
 			{
-				RepeaterDuoxuanShow.DataSource = (DataSet)Session["Duoxuan"];
+				RepeaterDuoxuanShow.DataSource = Session["Duoxuan"];
 				RepeaterDuoxuanShow.DataBind();
 			}
 			else
@@ -169,7 +168,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
 
 			if (GetConfig(classID, 4) != 0)
 			{
-				RepeaterPanduanShow.DataSource = (DataSet)Session["Panduan"];
+				RepeaterPanduanShow.DataSource = Session["Panduan"];
 				RepeaterPanduanShow.DataBind();
 			}
 			else
@@ -179,7 +178,7 @@ namespace Zalmetec.Jingpin.UI.Plugins
 
 			if (GetConfig(classID, 6) != 0)
 			{
-				RepeaterTiankongShow.DataSource = (DataSet)Session["Tiankong"];
+				RepeaterTiankongShow.DataSource = Session["Tiankong"];
 				RepeaterTiankongShow.DataBind();
 			}
 			else
@@ -193,19 +192,19 @@ namespace Zalmetec.Jingpin.UI.Plugins
 
 			for (int i = 0; i < RepeaterDanxuanShow.Items.Count; i++)
 			{
-				((Label)RepeaterDanxuanShow.Items[i].FindControl("LabelResults")).Visible = true;
+				RepeaterDanxuanShow.Items[i].FindControl("LabelResults").Visible = true;
 			}
 			for (int i = 0; i < RepeaterDuoxuanShow.Items.Count; i++)
 			{
-				((Label)RepeaterDuoxuanShow.Items[i].FindControl("LabelResults")).Visible = true;
+				RepeaterDuoxuanShow.Items[i].FindControl("LabelResults").Visible = true;
 			}
 			for (int i = 0; i < RepeaterPanduanShow.Items.Count; i++)
 			{
-				((Label)RepeaterPanduanShow.Items[i].FindControl("LabelResults")).Visible = true;
+				RepeaterPanduanShow.Items[i].FindControl("LabelResults").Visible = true;
 			}
 			for (int i = 0; i < RepeaterTiankongShow.Items.Count; i++)
 			{
-				((Label)RepeaterTiankongShow.Items[i].FindControl("LabelResults")).Visible = true;
+				RepeaterTiankongShow.Items[i].FindControl("LabelResults").Visible = true;
 			}
 		}
 

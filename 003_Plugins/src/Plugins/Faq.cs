@@ -62,13 +62,13 @@ namespace Zalmetec.Jingpin.UI.Plugins
                         break;
                     default:
                         PanelDefault.Visible = true;
-                        GuestBookDataBind();
+                        FaqDataBind();
                         break;
                 }
             }
         }
 
-        private void GuestBookDataBind()
+        private void FaqDataBind()
         {
             PageShow.Where = IsAdmin ? string.Empty : "len(ReContent) > 0";
             PageShow.Table = Table;

@@ -52,7 +52,6 @@ namespace Zalmetec.Jingpin.UI.Plugins
 
         private void GuestBookDataBind()
         {
-            string type=CFetch.Get("type");
             //同是显示和审核通过的留言
             if (CAppSettings.ConfigGet("GuestBook.Passed") == "true")
             {

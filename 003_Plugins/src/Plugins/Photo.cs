@@ -22,7 +22,6 @@ namespace Zalmetec.Jingpin.UI.Plugins
         protected void Page_Load(object sender, EventArgs e)
         {
             string action = CFetch.Get("action");
-            string id = CText.SqlEncode(CFetch.Get("id"));
             if (!IsPostBack)
             {
                 ViewState["BackUrl"] = CFetch.Referrer;

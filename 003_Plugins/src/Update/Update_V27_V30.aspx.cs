@@ -15,7 +15,7 @@ namespace Zalmetec.Jingpin.UI.Update
             {
                 //更新数据库
                 case "schooldatabase": SchoolDataBase(); break;
-                case "schoolefile": SchooFile(); break;
+                case "schoolefile": SchoolFile(); break;
                 case "coursedatabase": CourseDataBase(); break;
                 case "coursefile": CourseFile(); break;
                 case "delete": DeleteUpdate(); break;
@@ -116,7 +116,7 @@ namespace Zalmetec.Jingpin.UI.Update
         /// <summary>
         /// 学校版文件更新 
         /// </summary>
-        public void SchooFile()
+        public void SchoolFile()
         {
             string link = CAppSettings.DataLink;
 

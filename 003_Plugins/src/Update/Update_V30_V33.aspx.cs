@@ -130,10 +130,8 @@ namespace Zalmetec.Jingpin.UI.Update
         /// <param name="dirname">保存的文件目录</param>
         public void File(string directory, string database, string dirname)
         {
-            string link = database;
-
             CFile.FileCopy(directory + "Files\\Templates\\logo.png", directory + "logo.png");
-            CFile.FileCopy(link, directory + CFile.FileName(link));
+            CFile.FileCopy(database, directory + CFile.FileName(database));
             CFile.FileCopy(directory + "Files\\Appsettings\\config.config", directory + "config.config");
 
             CFile.DirectoryDeleteAll(directory + "admin");
@@ -149,14 +147,14 @@ namespace Zalmetec.Jingpin.UI.Update
 
             CFile.DirectoryCopy("update\\" + dirname, directory);
 
-            CFile.FileCreate(link);
+            CFile.FileCreate(database);
             CFile.FileCopy(directory + "logo.png", directory + "Files\\Templates\\logo.png");
             CFile.FileCopy(directory + "config.config", directory + "Files\\Appsettings\\config.config");
-            CFile.FileCopy(directory + CFile.FileName(link), link);
+            CFile.FileCopy(directory + CFile.FileName(database), database);
 
             CFile.FileDelete(directory + "logo.png");
             CFile.FileDelete(directory + "config.config");
-            CFile.FileDelete(directory + CFile.FileName(link));
+            CFile.FileDelete(directory + CFile.FileName(database));
         }
     }
 }

@@ -26,7 +26,6 @@ namespace Zalmetec.Jingpin.UI.Plugins.Custom
         protected void Page_Load(object sender, EventArgs e)
         {
             string action = CFetch.Get("action");
-            string id = CText.SqlEncode(CFetch.Get("id"));
             if (!IsPostBack)
             {
                 ViewState["BackUrl"] = CFetch.Referrer;
@@ -37,15 +36,15 @@ namespace Zalmetec.Jingpin.UI.Plugins.Custom
                 {
                     case "shiyan":
                         PanelShiyan.Visible = true;
-                        (TB_ShiyanContent as TextBox).Text = DBHelperShortcut.Row(Table, "shiyan", "id =" + LoginKey("UserID"));
+                        TB_ShiyanContent.Text = DBHelperShortcut.Row(Table, "shiyan", "id =" + LoginKey("UserID"));
                         break;
                     case "zuoye":
                         PanelZuoye.Visible = true;
-                        (TB_ZuoyeContent as TextBox).Text = DBHelperShortcut.Row(Table, "zuoye", "id =" + LoginKey("UserID"));
+                        TB_ZuoyeContent.Text = DBHelperShortcut.Row(Table, "zuoye", "id =" + LoginKey("UserID"));
                         break;
                     case "wenxian":
                         PanelWenxian.Visible = true;
-                        (TB_WenxianContent as TextBox).Text = DBHelperShortcut.Row(Table, "wenxian", "id =" + LoginKey("UserID"));
+                        TB_WenxianContent.Text = DBHelperShortcut.Row(Table, "wenxian", "id =" + LoginKey("UserID"));
                         break;
                     case "down":
                         Down();
@@ -77,7 +76,7 @@ namespace Zalmetec.Jingpin.UI.Plugins.Custom
         /// </summary>
         protected void ShiyanInsert_Click(object sender, EventArgs e)
         {
-            Insert("shiyan", (TB_ShiyanContent as TextBox).Text.Trim());
+            Insert("shiyan", TB_ShiyanContent.Text.Trim());
         }
 
         /// <summary>
@@ -85,7 +84,7 @@ namespace Zalmetec.Jingpin.UI.Plugins.Custom
         /// </summary>
         protected void ZuoyeInsert_Click(object sender, EventArgs e)
         {
-            Insert("zuoye", (TB_ZuoyeContent as TextBox).Text.Trim());
+            Insert("zuoye", TB_ZuoyeContent.Text.Trim());
         }
 
         /// <summary>
@@ -94,22 +93,22 @@ namespace Zalmetec.Jingpin.UI.Plugins.Custom
         protected void WenxianInsert_Click(object sender, EventArgs e)
         {
             Hashtable HT = new Hashtable();
-            HT.Add("wenxian", (TB_WenxianContent as TextBox).Text.Trim());
+            HT.Add("wenxian", TB_WenxianContent.Text.Trim());
             DBHelperShortcut.Update(Table, HT, "id =" + LoginKey("UserID"));
             new Terminator().Throw("翻译文献信息更新成功！", "default.aspx?action=wenxian");
         }
 
-        protected void Insert(string s,string t)
+        protected void Insert(string field, string path)
         {
-            string data = DBHelperShortcut.Row(Table, s, "id =" + LoginKey("UserID"));
-            if (!String.IsNullOrEmpty(data) && data!=t && IsUpload(data))
+            string data = DBHelperShortcut.Row(Table, field, "id =" + LoginKey("UserID"));
+            if (!String.IsNullOrEmpty(data) && data!=path && IsUpload(data))
             {
                 CFile.FileDelete(Server.MapPath(data));
             }
             Hashtable HT = new Hashtable();
-            HT.Add(s, t);
+            HT.Add(field, path);
             DBHelperShortcut.Update(Table, HT, "id =" + LoginKey("UserID"));
-            new Terminator().Throw("文件更新成功！", "default.aspx?action=" + s);
+            new Terminator().Throw("文件更新成功！", "default.aspx?action=" + field);
         }
 
         public bool IsAdmin
@@ -138,8 +137,7 @@ namespace Zalmetec.Jingpin.UI.Plugins.Custom
             HtmlTextWriter htw = null;
             if (sql != null)
             {
-                string strContentType = "utf-8";
-                context.Response.Write(string.Format("<meta http-equiv='Content-Type'; content='text/html';charset='{0}'>", strContentType));
+                context.Response.Write("<meta http-equiv='Content-Type'; content='text/html';charset='utf-8'>");
                 context.Response.AppendHeader("Content-Disposition", "attachment;"
                 + "Filename=" + HttpUtility.UrlEncode(DateTime.Now.ToString("yyyy"), Encoding.UTF8) + ".xls");
                 context.Response.ContentEncoding = Encoding.UTF8;
