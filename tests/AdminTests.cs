@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Jingpin.Tests;
 
-/// <summary>Issue 5: admin login, the admin gate, table management, chapter and index trees, courses.</summary>
+/// <summary>Admin login, the admin gate, table management, chapter and index trees, courses.</summary>
 public class AdminTests
 {
     readonly Site site = Site.Current;

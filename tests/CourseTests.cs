@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Jingpin.Tests;
 
-/// <summary>Issue 3: the course site's user login, user centre, forum, guestbook and FAQ, in /course/default/.</summary>
+/// <summary>The course site's user login, user centre, forum, guestbook and FAQ, in /course/default/.</summary>
 public class CourseTests
 {
     readonly Site site = Site.Current;

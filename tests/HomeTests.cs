@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Jingpin.Tests;
 
-/// <summary>Issue 2: the home pages, the site gate and the site login.</summary>
+/// <summary>The home pages, the site gate and the site login.</summary>
 public class HomeTests
 {
     readonly Site site = Site.Current;

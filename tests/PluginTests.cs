@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Jingpin.Tests;
 
-/// <summary>Issue 4: tasks, shared files, the online exam, the glossary, photos and thumbnails, uploads by user.</summary>
+/// <summary>Tasks, shared files, the online exam, the glossary, photos and thumbnails, uploads by user.</summary>
 public class PluginTests
 {
     readonly Site site = Site.Current;

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Jingpin.Tests;
 
-/// <summary>Issue 6: expert rating of courses under /plugins/rater/.</summary>
+/// <summary>Expert rating of courses under /plugins/rater/.</summary>
 public class RaterTests
 {
     readonly Site site = Site.Current;

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Jingpin.Tests;
 
-/// <summary>Issue 7: the update to 3.3 and the school setup.</summary>
+/// <summary>The update to 3.3 and the school setup.</summary>
 public class UpdateTests
 {
     readonly Site site = Site.Current;
